@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class LevelTableFitter : MonoBehaviour {
+
+	
+
+	void Start ()
+    {
+    }
+	
+
+
+	void Update ()
+    {
+		
+	}
+}

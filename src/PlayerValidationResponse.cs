@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Server answer to a player check, with the name when successful.
+/// </summary>
+[Serializable]
+public class PlayerValidationResponse
+{
+    public bool success;
+    public string name;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class PositionTop : MonoBehaviour {
+
+	void Start ()
+    {
+	}
+
+	void Update ()
+    {
+		
+	}
+}

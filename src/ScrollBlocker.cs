@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class ScrollBlocker : MonoBehaviour {
+    
+    void Start () {
+		
+	}
+	
+
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ShowAfterTutorial : MonoBehaviour
+{
+    public ShowAfterTutorial()
+    {
+    }
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}
