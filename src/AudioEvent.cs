@@ -88,9 +88,9 @@ public class AudioEvent : MonoBehaviour
  
     private void playMapping(AudioMapping mapping)
     {
-        // A new sound only replaces a playing one when the current one is the fallback, so
-        // specific sounds are not cut off by later hits.
-        if (!audioSource.isPlaying || activeMapping.nameOrTag.Equals("AnyOther"))
+        // A new sound only replaces a playing one when the current one is this script's fallback,
+        // so specific sounds, and sounds that others play on the same source, are not cut off.
+        if (!audioSource.isPlaying || activeMapping != null && activeMapping.nameOrTag.Equals("AnyOther"))
         {
             this.audioSource.clip = mapping.audio;
             this.audioSource.time = mapping.offset;

@@ -8,4 +8,5 @@ public class PlayerValidationResponse
 {
     public bool success;
     public string name;
+    public bool hasToken;
 }

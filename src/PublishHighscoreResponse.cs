@@ -8,5 +8,5 @@ using System.Collections.Generic;
 public class PublishHighscoreResponse
 {
     public Token token;
-    public List<PublishStageHighscoreResponse> responses;
+    public List<PublishStageHighscoreResponse> responses = new List<PublishStageHighscoreResponse>();
 }

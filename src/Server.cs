@@ -8,7 +8,8 @@ public class Server : MonoBehaviour
 {
     public static string ENCODING_STRING = "ENCODING_ALPHABET_PLACEHOLDER";
     
-    public static string SERVER = "https://highscores.example/survive/";
+    // The HIGHSCORE_SERVER setting points the game at another server, such as a local stand-in.
+    public static string SERVER = System.Environment.GetEnvironmentVariable("HIGHSCORE_SERVER") ?? "https://highscores.example/survive/";
     public static string URL_GET_ALL_HIGHSCORES = SERVER + "Highscore/All";
     public static string URL_POST_CREATE_PLAYER = SERVER + "Player/New";
     public static string URL_POST_VALIDATE_PLAYER = SERVER + "Player/Validate";

@@ -7,4 +7,5 @@ using System;
 public class TokenValidationResponse
 {
     public bool success;
+    public string relatedUID;
 }

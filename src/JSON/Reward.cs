@@ -13,6 +13,8 @@ namespace JSON
         /// </summary>
         public int rewardValue;
         public string rewardType;
+        public string name;
+        public string description;
 
     }
 }

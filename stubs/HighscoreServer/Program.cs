@@ -1,0 +1,40 @@
+// Stand-in for the game's highscore server: runs it until SIGTERM or Ctrl+C.
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace HighscoreServer
+{
+    public class Program
+    {
+        public static int Main(string[] args)
+        {
+            int port = 5080;
+            if (args.Length > 0 && (!int.TryParse(args[0], out port) || port < 1 || port > 65535))
+            {
+                Console.Error.WriteLine("Usage: HighscoreServer [port]");
+                return 1;
+            }
+            HighscoreServer server = new HighscoreServer(port);
+            server.Start();
+            Console.WriteLine("Highscore server stand-in on " + server.Url);
+
+            ManualResetEvent done = new ManualResetEvent(false);
+            Console.CancelKeyPress += (sender, e) =>
+            {
+                e.Cancel = true;
+                done.Set();
+            };
+            using (PosixSignalRegistration sigterm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, context =>
+            {
+                context.Cancel = true;
+                done.Set();
+            }))
+            {
+                done.WaitOne();
+            }
+            server.Stop();
+            return 0;
+        }
+    }
+}
