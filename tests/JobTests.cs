@@ -18,8 +18,12 @@ public class JobTests
         Assert.Contains("Tutorial1", Game.Run());
 
         Game.Player.TutorialSuceeded = true;
+        Game.Slotted(Item.BOOSTER, ItemQuality.EPIC, 1);
+        Game.Player.HighScore.UpdateStageRecord(1, 2, 30f);
         Game.Launch();
         Assert.Equal(uid, Game.Player.UID);
+        Assert.True(Game.Player.Inventory.IsActive(Item.BOOSTER, ItemQuality.EPIC));
+        Assert.True(Game.Player.HighScore.StageHighScore[1].IsSynced);
         string screen = Game.Run();
         Assert.Contains("StageSelection", screen);
         Assert.DoesNotContain("Tutorial1", screen);
@@ -63,6 +67,10 @@ public class JobTests
         // The locked stage doesn't open.
         Game.Run("click StageRow 2", "frames 2");
         Assert.Null(Game.Controller.StageGameObject);
+
+        screen = Game.Run("click Tutorial", "frames 2");
+        Assert.Contains("Tutorial1", screen);
+        Assert.DoesNotContain("Choose a stage", screen);
     }
 
     [Fact]
@@ -130,7 +138,9 @@ public class JobTests
     public void CollectedItemsShowTheirMessagesAndGoToTheInventory()
     {
         Game.Play();
-        Game.Player.Kills = 5;
+        Game.Player.Kills = 4;
+        Game.Run("frames 200", "contact Weapon Enemy");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("ItemDrop"));
         Game.Run("frames 200", "contact Weapon Enemy");
         Assert.Equal("BlueBooster", GameObject.FindGameObjectWithTag("ItemDrop").GetComponent<ItemDrop>().ItemData.Sprite);
 
@@ -226,11 +236,14 @@ public class JobTests
     [Fact]
     public void WithoutTheServerTheGameIsOffline()
     {
+        Game.LaunchPastTutorial();
+        Game.Player.HighScore.UpdateStageRecord(1, 2, 30f);
+        Game.Player.PromotionKey = null;
         Game.Server.Stop();
         try
         {
-            Game.LaunchPastTutorial();
-            Assert.Null(Game.Player.UID);
+            Game.Launch();
+            Assert.Contains("LeaderboardData \"Offline\"", Game.Run());
             Assert.Contains("PromotionKey \"N/A\"", Game.Run());
             Assert.Contains("Validating \"Service not available\"", Game.Run("type InputField ABCDEFG", "click Activate"));
         }
