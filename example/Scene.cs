@@ -205,6 +205,7 @@ public static class Scene
         weapon.AddComponent<Weapon>();
         Hurts(weapon, false, "Enemy", "Upgrade Red");
         weapon.AddComponent<Turn>();
+        weapon.AddComponent<Destroy>().gameObjectTags = new List<string>() { "Upgrade Red" };
         Sounds(weapon, "AnyOther", "Enemy");
 
         GameObject player = New("Player", null, "Player");
@@ -223,28 +224,28 @@ public static class Scene
         Enemy(enemy, cash, 1, 1);
         enemy.AddComponent<Movement>();
 
-        // A red enemy: when it reaches a border it breaks into enemies; an enemy that touches one
-        // turns red.
+        // An enemy that reaches a border turns red; the weapon breaks a red one into enemies.
         GameObject redEnemy = New("RedEnemy", null, "Upgrade Red");
         Enemy(redEnemy, cash, 2, 3).spawnMappings.Add(Mapping(enemy, 2, 1));
         redEnemy.AddComponent<Red_Enemy>();
         redEnemy.AddComponent<Bounce>().move = true;
+        GameObject border = New("Border", null, "Border");
         Convert convert = enemy.AddComponent<Convert>();
         convert.fromTag = "Enemy";
-        convert.collisionGameObject = redEnemy;
+        convert.collisionGameObject = border;
         convert.targetGameObect = redEnemy;
 
         GameObject star = New("Star", null);
         star.AddComponent<SpriteRenderer>();
         star.AddComponent<MaxLifeTime>().lifeTime = 5f;
 
-        // The objects that the spawners make are prefabs too.
-        foreach (GameObject spawned in new GameObject[] { miniWeapon, weapon, player, cash, enemy, redEnemy, star })
+        // The objects that the spawners and scripts make are prefabs too.
+        foreach (GameObject spawned in new GameObject[] { miniWeapon, weapon, player, cash, enemy, redEnemy, border, star })
         {
-            Prefab("Prefab/Spawned/" + spawned.name, spawned);
+            Prefab("Prefab/Objects/" + spawned.name, spawned);
         }
 
-        GameObject tutorial = Stage("Tutorial", player, weapon, enemy, redEnemy, star, false);
+        GameObject tutorial = Stage("Tutorial", player, weapon, enemy, star, false);
         tutorial.tag = "Tutorial";
         tutorial.AddComponent<TutorialController>();
         tutorial.GetComponent<Level>().ingameTutorial = true;
@@ -258,8 +259,8 @@ public static class Scene
         finishAudio.GetComponent<AudioEvent>().events.Add(Sound("Finish"));
         Prefab("Prefab/Stages/StageSelection/Tutorial", tutorial);
 
-        Prefab("Prefab/Stages/Stage1", Stage("Stage1", player, weapon, enemy, redEnemy, star, true));
-        GameObject stage2 = Stage("Stage2", player, weapon, enemy, redEnemy, star, true);
+        Prefab("Prefab/Stages/Stage1", Stage("Stage1", player, weapon, enemy, star, true));
+        GameObject stage2 = Stage("Stage2", player, weapon, enemy, star, true);
         GameObject wind = New("Wind", stage2.transform.Find("GameObjects").gameObject);
         wind.AddComponent<ContinousForce>().yForce = -0.5f;
         GameObject leaf = New("Leaf", wind);
@@ -281,7 +282,7 @@ public static class Scene
         return Spawner(enemy, Mapping(cash, 3, 0));
     }
 
-    private static GameObject Stage(string name, GameObject player, GameObject weapon, GameObject enemy, GameObject redEnemy, GameObject star, bool freezeUntilPlayerAction)
+    private static GameObject Stage(string name, GameObject player, GameObject weapon, GameObject enemy, GameObject star, bool freezeUntilPlayerAction)
     {
         GameObject stage = New(name, null);
         stage.AddComponent<Canvas>();
@@ -311,9 +312,7 @@ public static class Scene
         GameObject enemySpawner = New("EnemySpawner", gameObjects);
         enemySpawner.transform.localPosition = new Vector3(0, 3, 0);
         enemySpawner.AddComponent<EnemySpawner>().spriteToDuplicate = enemy;
-        GameObject border = New("Border", gameObjects, "Border");
-        border.transform.localPosition = new Vector3(0, -5, 0);
-        border.AddComponent<Destroy>().gameObjectTags = new List<string>() { "Upgrade Red" };
+        New("Border", gameObjects, "Border").transform.localPosition = new Vector3(0, -5, 0);
         Clone stars = New("Stars", gameObjects).AddComponent<Clone>();
         stars.spriteToDuplicate = star;
         return stage;

@@ -136,4 +136,17 @@ public class RuleTests
         Game.Run("frames 20");
         Assert.Equal(4, GameObject.FindGameObjectsWithTag("Weapon").Length);
     }
+
+    [Fact]
+    public void AnEnemyAtTheBorderTurnsRedAndTheWeaponBreaksItIntoEnemies()
+    {
+        Game.Play();
+        Game.Run("frames 200", "contact Enemy Border", "frames 1");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Upgrade Red"));
+
+        Game.Run("contact Weapon RedEnemy", "frames 20");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Upgrade Red"));
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Enemy").Length);
+    }
 }

@@ -6,11 +6,10 @@ namespace UnityEngine
 	public sealed class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float mass = 1f;
 		public float gravityScale = 1f;
 
 		// A force acts over one physics step of 0.02 s.
-		public void AddForce(Vector2 force) { this.velocity += force / this.mass * 0.02f; }
+		public void AddForce(Vector2 force) { this.velocity += force * 0.02f; }
 
 		internal void Step(float deltaTime)
 		{
@@ -29,8 +28,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public ContactPoint2D[] contacts;
-
-		public Rigidbody2D rigidbody { get { return this.gameObject.GetComponent<Rigidbody2D>(); } }
 	}
 
 	public sealed class Camera : Behaviour
@@ -66,12 +63,6 @@ namespace UnityEngine
 		{
 			Vector3 v = WorldToViewportPoint(p);
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 p)
-		{
-			Vector3 c = this.transform.position;
-			return new Vector3((p.x / Screen.width - 0.5f) * 2f * this.orthographicSize * this.aspect + c.x, (p.y / Screen.height - 0.5f) * 2f * this.orthographicSize + c.y, p.z + c.z);
 		}
 	}
 

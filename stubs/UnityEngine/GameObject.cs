@@ -59,7 +59,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public Component GetComponent(Type type)
 		{
@@ -157,7 +156,6 @@ namespace UnityEngine
 		public override string name { get { return this.gameObject.name; } set { this.gameObject.name = value; } }
 		public string tag { get { return this.gameObject.tag; } set { this.gameObject.tag = value; } }
 
-		public bool CompareTag(string tag) { return this.gameObject.tag == tag; }
 		public Component GetComponent(Type type) { return this.gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return this.gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return this.gameObject.GetComponents<T>(); }
@@ -179,7 +177,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction

@@ -37,17 +37,13 @@ namespace UnityEngine
 		internal static readonly bool[] buttonUp = new bool[3];
 
 		public static bool multiTouchEnabled = true;
-		public static Vector3 mousePosition;
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 		public static bool anyKey { get { return keysDown.Count > 0 || buttonHeld[0] || buttonHeld[1] || buttonHeld[2]; } }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static bool GetMouseButtonDown(int button) { return buttonDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return buttonUp[button]; }
-		public static bool GetMouseButton(int button) { return buttonHeld[button]; }
 
 		internal static void SetTouch(int fingerId, Vector2 position, bool release)
 		{
@@ -96,7 +92,6 @@ namespace UnityEngine
 			EndFrame();
 			touchList.Clear();
 			buttonHeld[0] = buttonHeld[1] = buttonHeld[2] = false;
-			mousePosition = Vector3.zero;
 			multiTouchEnabled = true;
 		}
 	}

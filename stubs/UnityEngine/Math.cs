@@ -29,7 +29,6 @@ namespace UnityEngine
 		public void Normalize() { float m = this.magnitude; this = m > 1e-5f ? this / m : zero; }
 
 		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
-		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 		public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal) { return inDirection - 2f * Dot(inNormal, inDirection) * inNormal; }
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
@@ -76,7 +75,6 @@ namespace UnityEngine
 		public Vector3 normalized { get { Vector3 v = this; v.Normalize(); return v; } }
 		public void Normalize() { float m = this.magnitude; this = m > 1e-5f ? this / m : zero; }
 
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -190,20 +188,11 @@ namespace UnityEngine
 
 	public static class ColorUtility
 	{
-		// Reads "#RGB", "#RGBA", "#RRGGBB" and "#RRGGBBAA".
+		// Reads "#RRGGBB" and "#RRGGBBAA".
 		public static bool TryParseHtmlString(string htmlString, out Color color)
 		{
 			color = new Color();
 			string hex = htmlString != null && htmlString.StartsWith("#") ? htmlString.Substring(1) : string.Empty;
-			if (hex.Length == 3 || hex.Length == 4)
-			{
-				string longHex = string.Empty;
-				foreach (char c in hex)
-				{
-					longHex += new string(c, 2);
-				}
-				hex = longHex;
-			}
 			uint v;
 			if ((hex.Length != 6 && hex.Length != 8) || !uint.TryParse(hex.Length == 6 ? hex + "FF" : hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out v))
 			{
@@ -212,31 +201,16 @@ namespace UnityEngine
 			color = new Color((v >> 24) / 255f, ((v >> 16) & 255) / 255f, ((v >> 8) & 255) / 255f, (v & 255) / 255f);
 			return true;
 		}
-
-		public static string ToHtmlStringRGBA(Color color) { return Byte(color.r) + Byte(color.g) + Byte(color.b) + Byte(color.a); }
-		private static string Byte(float f) { return Mathf.RoundToInt(Mathf.Clamp01(f) * 255f).ToString("X2"); }
 	}
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
-
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
-		public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
-		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-37f); }
 	}
 
 	// Seeded by Engine.Reset, so runs repeat.

@@ -14,8 +14,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles;
 
 		public Transform parent { get { return this.parentTransform; } set { SetParent(value, true); } }
-		public int childCount { get { return this.children.Count; } }
-		public Transform GetChild(int index) { return this.children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(this.children).GetEnumerator(); }
 
 		// The world position is the parent's plus the local one.

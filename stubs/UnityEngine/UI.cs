@@ -42,11 +42,10 @@ namespace UnityEngine.UI
 	{
 		public MonoBehaviour target;
 		public string method;
-		public bool interactable = true;
 
 		public void Click()
 		{
-			if (!this.gameObject.activeInHierarchy || !this.interactable || !this.target)
+			if (!this.gameObject.activeInHierarchy || !this.target)
 			{
 				return;
 			}
