@@ -45,8 +45,6 @@ public static class Scene
         gameController.SetActive(true);
     }
 
-    // Building blocks ------------------------------------------------------------------------
-
     private static GameObject New(string name, GameObject parent, string tag = null)
     {
         GameObject gameObject = new GameObject(name);
@@ -158,8 +156,6 @@ public static class Scene
         damage.destroy = destroy;
         return damage;
     }
-
-    // Prefabs --------------------------------------------------------------------------------
 
     private static void BuildPrefabs(GameController gameController)
     {

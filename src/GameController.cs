@@ -157,8 +157,6 @@ public class GameController : MonoBehaviour
         }
     }
 
-    // Screens --------------------------------------------------------------------------------
-
     /// <summary>
     /// The stage or tutorial in play: the one opened, or the tutorial that the stage selection
     /// opened.
@@ -228,8 +226,6 @@ public class GameController : MonoBehaviour
         }
         takenScreen = null;
     }
-
-    // Playing --------------------------------------------------------------------------------
 
     /// <summary>
     /// Each round starts at difficulty level 1 with the stage's wave settings.
@@ -340,8 +336,6 @@ public class GameController : MonoBehaviour
         }
     }
 
-    // Server ---------------------------------------------------------------------------------
-
     /// <summary>
     /// Rewards are given to the player and shown in an overlay over the stage selection.
     /// </summary>
@@ -392,8 +386,6 @@ public class GameController : MonoBehaviour
     {
         Server.ActivatePromotionKey(key, Player.UID, callback);
     }
-
-    // HUD ------------------------------------------------------------------------------------
 
     private Transform HUDElement(string name)
     {

@@ -63,6 +63,8 @@ public class JobTests
         Assert.Contains("Player level 2", screen);
         Assert.Contains("Difficulty 3 in the stages before", screen);
         Assert.Contains("Touch an unlocked stage", screen);
+        Assert.Equal(600f, GameObject.Find("LevelTable").GetComponent<RectTransform>().sizeDelta.x);
+        Assert.Equal(new Vector2(0, 1), GameObject.Find("Scroll").GetComponent<UnityEngine.UI.ScrollRect>().normalizedPosition);
 
         // The locked stage doesn't open.
         Game.Run("click StageRow 2", "frames 2");
@@ -81,7 +83,7 @@ public class JobTests
         Assert.Contains("Wave 1", Game.Run("frames 200"));
         Assert.Single(GameObject.FindGameObjectsWithTag("Enemy"));
 
-        Game.Run("contact Weapon Enemy");
+        Assert.Contains("Explosion", Game.Run("contact Weapon Enemy"));
         Assert.Equal(1, Game.Player.XP);
         Assert.Equal(1, Game.Player.Kills);
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("Cash").Length);
