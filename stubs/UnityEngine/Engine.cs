@@ -343,7 +343,7 @@ namespace UnityEngine
 
 		// Clones the object's whole tree: new component instances that get the serialized fields,
 		// with references inside the tree pointing at the copies. Awake follows if it is active.
-		internal static Object Clone(Object original, Pose pose, Transform parent)
+		internal static Object Clone(Object original, Pose pose)
 		{
 			if (!original)
 			{
@@ -367,15 +367,7 @@ namespace UnityEngine
 					CopyFields(pair.Key, pair.Value, map, 0);
 				}
 			}
-			if (parent != null)
-			{
-				copy.transform.parentTransform = parent;
-				parent.children.Add(copy.transform);
-			}
-			else
-			{
-				AddRoot(copy);
-			}
+			AddRoot(copy);
 			if (pose != null)
 			{
 				copy.transform.position = pose.position;

@@ -59,7 +59,6 @@ namespace UnityEngine
 			}
 		}
 
-
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in this.components)
@@ -176,26 +175,13 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
-
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds;
-
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		private readonly MonoBehaviour owner;
 		private readonly IEnumerator routine;
 		private object waitFor;
-		private float resumeAt;
 		private int lastFrame;
 		internal bool done;
 
@@ -212,7 +198,7 @@ namespace UnityEngine
 			{
 				this.done = true;
 			}
-			if (this.done || this.lastFrame == Time.frameCount || (this.waitFor is WaitForSeconds && Time.time < this.resumeAt))
+			if (this.done || this.lastFrame == Time.frameCount)
 			{
 				return;
 			}
@@ -236,10 +222,6 @@ namespace UnityEngine
 				Engine.Report(e);
 			}
 			this.waitFor = this.done ? null : this.routine.Current;
-			if (this.waitFor is WaitForSeconds)
-			{
-				this.resumeAt = Time.time + ((WaitForSeconds)this.waitFor).seconds;
-			}
 		}
 	}
 }

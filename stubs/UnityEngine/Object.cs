@@ -34,13 +34,10 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, new Pose(position, rotation), null); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, new Pose(position, rotation), null); }
-
-		// Keeps the original's local values under the parent.
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, null, parent); }
+		public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, new Pose(position, rotation)); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, new Pose(position, rotation)); }
 
 		// Takes effect at the end of the frame.
 		public static void Destroy(Object obj)
@@ -91,14 +88,11 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
-		public Sprite() { }
 		public Sprite(string name) { this.name = name; }
 	}
 
 	public sealed class AudioClip : Object
 	{
-		public AudioClip() { this.length = 1f; }
-
 		public AudioClip(string name, float length)
 		{
 			this.name = name;

@@ -53,8 +53,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return this.task.IsCompleted; } }
-
 		// Blocks until the request is over.
 		internal void Wait() { this.task.Wait(); }
 
