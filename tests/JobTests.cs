@@ -13,15 +13,18 @@ public class JobTests
         Game.FirstLaunch();
         string uid = Game.Player.UID;
         Assert.NotNull(uid);
-        Assert.Equal("Player", Game.Player.Name.Substring(0, 6));
+        string name = Game.Player.Name;
+        Assert.NotNull(name);
         Assert.Equal(7, Game.Player.PromotionKey.Length);
         Assert.Contains("Tutorial1", Game.Run());
 
         Game.Player.TutorialSuceeded = true;
+        Game.Player.Name = null;
         Game.Slotted(Item.BOOSTER, ItemQuality.EPIC, 1);
         Game.Player.HighScore.UpdateStageRecord(1, 2, 30f);
         Game.Launch();
         Assert.Equal(uid, Game.Player.UID);
+        Assert.Equal(name, Game.Player.Name);
         Assert.True(Game.Player.Inventory.IsActive(Item.BOOSTER, ItemQuality.EPIC));
         Assert.True(Game.Player.HighScore.StageHighScore[1].IsSynced);
         string screen = Game.Run();
