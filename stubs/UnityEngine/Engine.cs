@@ -371,7 +371,7 @@ namespace UnityEngine
 			if (pose != null)
 			{
 				copy.transform.position = pose.position;
-				copy.transform.localRotation = pose.rotation;
+				copy.transform.localEulerAngles = pose.rotation.eulerAngles;
 			}
 			AwakeTree(copy);
 			return map[original];

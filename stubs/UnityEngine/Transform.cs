@@ -23,8 +23,6 @@ namespace UnityEngine
 			set { this.localPosition = this.parentTransform == null ? value : value - this.parentTransform.position; }
 		}
 
-		public Quaternion localRotation { get { return Quaternion.Euler(this.localEulerAngles); } set { this.localEulerAngles = value.eulerAngles; } }
-		public Quaternion rotation { get { return this.localRotation; } set { this.localRotation = value; } }
 
 		public void Rotate(float xAngle, float yAngle, float zAngle)
 		{
