@@ -10,5 +10,6 @@ SERVER=$!
 trap 'kill $SERVER' EXIT
 sleep 1
 export HIGHSCORE_SERVER="http://127.0.0.1:$PORT/survive/"
-export GAME_DATA_PATH="${GAME_DATA_PATH:-$HOME/.survival-game}"
+# The stand-in keeps its data in memory only, so the save starts anew with it.
+export GAME_DATA_PATH="${GAME_DATA_PATH:-$(mktemp -d)}"
 dotnet example/bin/Debug/net10.0/Example.dll
