@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Reflection;
 
 namespace UnityEngine
@@ -18,7 +17,6 @@ namespace UnityEngine
 
 		// The scene's root objects, in order.
 		public static IReadOnlyList<GameObject> RootObjects { get { return roots.AsReadOnly(); } }
-		public static IReadOnlyDictionary<string, GameObject> Prefabs { get { return new ReadOnlyDictionary<string, GameObject>(prefabs); } }
 
 		// Exceptions thrown by the scripts' messages, in order.
 		public static List<Exception> Errors { get { return errors; } }
@@ -105,13 +103,6 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) { Input.keysDown.Add(key); }
 		public static void Touch(int fingerId, Vector2 screenPosition) { Input.SetTouch(fingerId, screenPosition, false); }
 		public static void Release(int fingerId) { Input.SetTouch(fingerId, Vector2.zero, true); }
-
-		public static void MouseButton(int button, bool down)
-		{
-			Input.buttonDown[button] = down && !Input.buttonHeld[button];
-			Input.buttonUp[button] = !down && Input.buttonHeld[button];
-			Input.buttonHeld[button] = down;
-		}
 
 		// a gets OnCollisionEnter2D about b with the normal, b about a with -normal.
 		public static void Contact(GameObject a, GameObject b, Vector2 normal)

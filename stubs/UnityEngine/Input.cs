@@ -27,23 +27,20 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	// What the host set for this frame: Engine.PressKey, Touch, Release and MouseButton.
+	// What the host set for this frame: Engine.PressKey, Touch and Release; no mouse.
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static readonly List<Touch> touchList = new List<Touch>();
-		internal static readonly bool[] buttonHeld = new bool[3];
-		internal static readonly bool[] buttonDown = new bool[3];
-		internal static readonly bool[] buttonUp = new bool[3];
 
 		public static bool multiTouchEnabled = true;
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool anyKey { get { return keysDown.Count > 0 || buttonHeld[0] || buttonHeld[1] || buttonHeld[2]; } }
+		public static bool anyKey { get { return keysDown.Count > 0; } }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static bool GetMouseButtonDown(int button) { return buttonDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return buttonUp[button]; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
 
 		internal static void SetTouch(int fingerId, Vector2 position, bool release)
 		{
@@ -68,7 +65,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Clears what lasts one frame: key downs, ended touches, button edges; touches that began
+		// Clears what lasts one frame: key downs and ended touches; touches that began
 		// or moved stay as stationary.
 		internal static void EndFrame()
 		{
@@ -80,18 +77,12 @@ namespace UnityEngine
 				t.phase = TouchPhase.Stationary;
 				touchList[i] = t;
 			}
-			for (int b = 0; b < 3; b++)
-			{
-				buttonDown[b] = false;
-				buttonUp[b] = false;
-			}
 		}
 
 		internal static void Reset()
 		{
 			EndFrame();
 			touchList.Clear();
-			buttonHeld[0] = buttonHeld[1] = buttonHeld[2] = false;
 			multiTouchEnabled = true;
 		}
 	}
