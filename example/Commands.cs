@@ -51,7 +51,7 @@ public static class Commands
                 Application.Quit();
                 return string.Empty;
             default:
-                return HELP;
+                return HELP + Environment.NewLine;
         }
         Engine.Frame();
         return string.Empty;

@@ -171,7 +171,7 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Opening a stage closes the stage selection and shows the HUD.
+    /// Opening a stage closes the stage selection and shows the HUD of a round not yet started.
     /// </summary>
     public GameObject StageGameObject
     {
@@ -179,6 +179,9 @@ public class GameController : MonoBehaviour
         set
         {
             stageGameObject = value;
+            DifficultyLevel = 1;
+            survivedTime = 0;
+            wave = 0;
             Destroy(stageSelection);
 
             hud = Instantiate(GameResources.PREFABS["Prefab/HUD/HUD"]);

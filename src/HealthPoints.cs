@@ -52,6 +52,7 @@ public class HealthPoints : MonoBehaviour
             {
                 this.healthPoints = this.maxHealthPoints;
                 this.gameController.Player.RemoveItem(Item.REVIVE);
+                this.gameController.InitActiveItems();
             }
             else
             {

@@ -48,10 +48,13 @@ public class Inventory
 
     /// <summary>
     /// Removes the first active item of the kind, for example a revive that has been used up.
+    /// Its time is set to zero first, so that the HUD entry holding it sees it expired.
     /// </summary>
     public void Remove(Item item)
     {
-        InventoryItemList.Remove(GetActiveItem(item));
+        InventoryItem inventoryItem = GetActiveItem(item);
+        inventoryItem.TimeLeft = 0;
+        InventoryItemList.Remove(inventoryItem);
     }
 
     /// <summary>

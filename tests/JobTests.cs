@@ -53,6 +53,12 @@ public class JobTests
         string screen = Game.Run("key A", "key D", "frames 2");
         Assert.Contains("Choose a stage", screen);
         Assert.True(Game.Player.TutorialSuceeded);
+
+        // The stage's HUD shows a round not yet started, not the tutorial's.
+        screen = Game.Run("click StageRow", "frames 2");
+        Assert.Contains("\"Difficulty 1\"", screen);
+        Assert.Contains("\"Wave 0\"", screen);
+        Assert.Contains("Time \"0:00\"", screen);
     }
 
     [Fact]
@@ -161,12 +167,15 @@ public class JobTests
     public void InstantItemsWorkUntilTheirTimeIsUp()
     {
         Game.Play();
+        Game.Slotted(Item.WEAPON_SPREAD_INTERVAL, ItemQuality.GOOD, 1);
         InstantActiveItem weaponX2 = new InstantActiveItem(InventoryItem.GetItemData(Item.WEAPON_X2, ItemQuality.INSTANT));
         Game.Player.InstantActiveItemList.Add(weaponX2);
-        Game.Controller.AddActiveItemToHUD(weaponX2);
+        Game.Controller.InitActiveItems();
         Game.Player.InstantActiveItemList.Add(new InstantActiveItem(InventoryItem.GetItemData(Item.WEAPON_SPREAD_INTERVAL, ItemQuality.INSTANT)));
 
+        // The instant spread also takes the slotted spread, and its HUD entry.
         string screen = Game.Run("frames 20");
+        Assert.Single(GameObject.FindObjectsOfType<ActiveItem>());
         Assert.Equal(2, GameObject.FindObjectsOfType<Weapon>().Length);
         Assert.Contains("MiniWeapon", screen);
         Assert.Contains("Active items: InstantX2 0:19", screen);

@@ -54,9 +54,11 @@ public class RuleTests
     {
         Game.Play();
         Game.Slotted(Item.REVIVE, ItemQuality.GOOD, 1);
+        Game.Controller.InitActiveItems();
         Game.Run("frames 200", "contact Enemy Player");
         Assert.True(Game.Controller.IsPlaying);
         Assert.False(Game.Player.Inventory.IsActive(Item.REVIVE));
+        Assert.Empty(GameObject.FindObjectsOfType<ActiveItem>());
         Assert.Equal(1, GameObject.FindGameObjectWithTag("Player").GetComponent<HealthPoints>().healthPoints);
 
         Game.Slotted(Item.INVULNERABLE, ItemQuality.GOOD, 2);
