@@ -4,12 +4,13 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 PORT="${PORT:-5080}"
+# The save folder, as Application.persistentDataPath has it; the server's data file is kept beside it.
+export GAME_DATA_PATH="${GAME_DATA_PATH:-$HOME/game-data}"
+mkdir -p "$GAME_DATA_PATH"
 dotnet build Survival.sln -v quiet -nologo > /dev/null
-dotnet stubs/HighscoreServer/bin/Debug/net10.0/HighscoreServer.dll "$PORT" > /dev/null &
+dotnet stubs/HighscoreServer/bin/Debug/net10.0/HighscoreServer.dll "$PORT" "${GAME_DATA_PATH%/}-server.json" > /dev/null &
 SERVER=$!
 trap 'kill $SERVER' EXIT
 sleep 1
 export HIGHSCORE_SERVER="http://127.0.0.1:$PORT/survive/"
-# The stand-in keeps its data in memory only, so the save starts anew with it.
-export GAME_DATA_PATH="${GAME_DATA_PATH:-$(mktemp -d)}"
 dotnet example/bin/Debug/net10.0/Example.dll

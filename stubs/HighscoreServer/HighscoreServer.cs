@@ -1,4 +1,5 @@
-// Stand-in for the game's highscore server: players, tokens, promotion keys, rewards and records in memory.
+// Stand-in for the game's highscore server: players, tokens, promotion keys, rewards and records in memory,
+// kept in a file when it is given one.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +15,13 @@ namespace HighscoreServer
     {
         private const string KEY_CHARACTERS = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
 
+        // What the data file holds.
+        private class Data
+        {
+            public Dictionary<string, PlayerData> players;
+            public Dictionary<string, string> tokens;
+        }
+
         private class PlayerData
         {
             public string uid;
@@ -26,18 +34,38 @@ namespace HighscoreServer
         }
 
         private readonly object dataLock = new object();
+        private static readonly JsonSerializerOptions DATA_OPTIONS = new JsonSerializerOptions { IncludeFields = true };
+
         private readonly Dictionary<string, PlayerData> players = new Dictionary<string, PlayerData>();
         private readonly Dictionary<string, PlayerData> keys = new Dictionary<string, PlayerData>();
         private readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
+        private readonly string dataFile;
         private readonly Random random = new Random();
         private readonly HttpListener listener = new HttpListener();
         private readonly int port;
         private Thread loop;
 
-        public HighscoreServer(int port)
+        /// <summary>
+        /// With a data file, the data is read from it here and written to it after each change.
+        /// </summary>
+        public HighscoreServer(int port, string dataFile = null)
         {
             this.port = port;
+            this.dataFile = dataFile;
             this.listener.Prefixes.Add(this.Url);
+            if (dataFile != null && File.Exists(dataFile))
+            {
+                Data data = JsonSerializer.Deserialize<Data>(File.ReadAllText(dataFile), DATA_OPTIONS);
+                this.players = data.players;
+                this.tokens = data.tokens;
+                foreach (PlayerData player in this.players.Values)
+                {
+                    if (player.key != null)
+                    {
+                        this.keys[player.key] = player;
+                    }
+                }
+            }
         }
 
         public string Url
@@ -150,7 +178,12 @@ namespace HighscoreServer
             {
                 PlayerData player;
                 this.players.TryGetValue(Field(body, "uid", ""), out player);
-                return handler(player, body);
+                JsonObject answer = handler(player, body);
+                if (this.dataFile != null)
+                {
+                    File.WriteAllText(this.dataFile, JsonSerializer.Serialize(new Data { players = this.players, tokens = this.tokens }, DATA_OPTIONS));
+                }
+                return answer;
             }
         }
 
