@@ -18,10 +18,6 @@ public class HealthPoints : MonoBehaviour
         this.gameController = GameController.INSTANCE;
     }
 
-    void Update()
-    {
-    }
-
     public void Decrease(int damage)
     {
         if (this.healthPoints <= 0)
