@@ -16,11 +16,9 @@ public class AudioPlayer : MonoBehaviour
         gameController = GameController.INSTANCE;
         audioSource = GetComponent<AudioSource>();
 
+        initialPitch = audioSource.pitch;
         if (awakeOnStart)
         {
-            // The initial pitch is only captured when awakeOnStart is set; otherwise it stays 0
-            // and Update drives the pitch from 0.
-            initialPitch = audioSource.pitch;
             audioSource.time = initialOffset;
             audioSource.Play();
         }

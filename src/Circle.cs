@@ -95,10 +95,10 @@ public class Circle : MonoBehaviour
 
              
 
-                if (c.phase == TouchPhase.Ended)
+                if (c.phase == TouchPhase.Ended || c.phase == TouchPhase.Canceled)
                 {
-                    // Only the finger that ended is cleared; the boost stops only when no tracked
-                    // finger is left.
+                    // Only the finger that ended or was cancelled is cleared; the boost stops only
+                    // when no tracked finger is left.
                     if (c.fingerId == this.finId1)
                     {
                         this.finId1 = -1;

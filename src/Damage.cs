@@ -33,15 +33,16 @@ public class Damage : MonoBehaviour
             if (t.Equals(collision.gameObject.tag))
             {
                 HealthPoints hp = collision.gameObject.GetComponent<HealthPoints>();
+                int damage = this.damage;
 
                 // show warning on first hit
                 if (t.Equals("Player") && !this.gameController.Player.TutorialSuceeded)
                 {
                     GameObject.FindGameObjectWithTag("Tutorial").GetComponent<TutorialController>().DisplayEnemyWarning();
-                    this.damage = hp.healthPoints == 0 ? 0:1;
+                    damage = hp.healthPoints == 0 ? 0:1;
                 }
 
-                hp.Decrease(this.damage);
+                hp.Decrease(damage);
 
                 if (this.destroy)
                 {

@@ -72,11 +72,14 @@ public class DotSpawner : MonoBehaviour
             Spawn(mapping.units, mapping.spawnDelay);
         }
 
-        // A delayed spawn uses the mapping chosen this frame, and delayedSpawnUnits is not read,
-        // so the unit count comes from that mapping.
+        // A delayed spawn uses the mapping chosen this frame and the caller's unit count; with no
+        // mapping for this difficulty and health it is dropped.
         if (delayedSpawnTimer > 0 && Time.time > delayedSpawnTimer)
         {
-            Spawn(mapping);
+            if (mapping != null)
+            {
+                Spawn(mapping);
+            }
             // Resetting the timer to 0 allows the next Spawn call to set up a new delayed spawn.
             delayedSpawnVector = new Vector3();
             delayedSpawnUnits = 0;
@@ -86,7 +89,7 @@ public class DotSpawner : MonoBehaviour
 
     /// <summary>
     /// Gives a force around a loop by the unit's share (index + 1) / units; with units 4 and force
-    /// 300, the units get (0,-300), (-300,300), (300,-300) and (300,0).
+    /// 300, the units get (0,300), (-300,0), (0,-300) and (300,0).
     /// </summary>
     private Vector2 createSpreadVector(int units, int index)
     {
@@ -102,18 +105,18 @@ public class DotSpawner : MonoBehaviour
         }
         else if (unitFactor < 0.5f)
         {
-            x = 0 - (this.spreadForce * (unitFactor / 0.5f));
-            y = this.spreadForce - (this.spreadForce * (unitFactor / 0.5f));
+            x = 0 - (this.spreadForce * ((unitFactor - 0.25f) / 0.25f));
+            y = this.spreadForce - (this.spreadForce * ((unitFactor - 0.25f) / 0.25f));
         }
         else if (unitFactor < 0.75f)
         {
-            x = -this.spreadForce + (this.spreadForce * (unitFactor / 0.75f));
-            y = 0 - (this.spreadForce * (unitFactor / 0.75f));
+            x = -this.spreadForce + (this.spreadForce * ((unitFactor - 0.5f) / 0.25f));
+            y = 0 - (this.spreadForce * ((unitFactor - 0.5f) / 0.25f));
         }
         else
         {
-            x = this.spreadForce * (unitFactor / 1f);
-            y = -this.spreadForce + (this.spreadForce * (unitFactor / 1f));
+            x = this.spreadForce * ((unitFactor - 0.75f) / 0.25f);
+            y = -this.spreadForce + (this.spreadForce * ((unitFactor - 0.75f) / 0.25f));
         }
 
 
@@ -200,7 +203,8 @@ public class DotSpawner : MonoBehaviour
 
     public void Spawn(SpawnMapping mapping)
     {
-		int units = mapping.units;
+		// A delayed spawn's count comes from its caller, an immediate one's from the mapping.
+		int units = delayedSpawnUnits > 0 ? delayedSpawnUnits : mapping.units;
        
         // A zero delay position means no pending spawn, so the current position is used; a spawner
         // exactly at the world origin gets the same treatment.
@@ -209,7 +213,7 @@ public class DotSpawner : MonoBehaviour
         for (int i = 0; i < units; i++)
         {
             // instantiate new sprite relative to parent
-            GameObject ost = Instantiate(this.GetSpawnMapping().gameObjectToSpawn, currentPos, Quaternion.identity);
+            GameObject ost = Instantiate(mapping.gameObjectToSpawn, currentPos, Quaternion.identity);
             ost.transform.SetParent(this.gameController.Stage.GameObjects.transform, false);
 
             // set spawn in different direction for each unit

@@ -19,8 +19,13 @@ public class Explosion : MonoBehaviour {
     {
         GameController gameController = GameController.INSTANCE;
 
-        // The explosion runs whenever this object is destroyed, and that includes scene unloads,
-        // so the game controller and stage must still exist then.
+        // The explosion runs whenever this object is destroyed; when a scene unload or quitting has
+        // already taken the game controller or its stage, there is nothing to explode into.
+        if (gameController == null || gameController.Stage == null)
+        {
+            return;
+        }
+
         GameObject explosion = Instantiate(gameController.GameResources.PREFABS["Prefab/Explosion"], this.transform.position, Quaternion.identity);
         ParticleSystem ps = explosion.GetComponent<ParticleSystem>();
 

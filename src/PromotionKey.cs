@@ -89,6 +89,12 @@ public class PromotionKey : MonoBehaviour {
                     }
                 });
             }
+            else
+            {
+                // Offline, the status text shows for three seconds too, and then the key can be
+                // entered again.
+                timer = Time.unscaledTime;
+            }
         }
     }    
 }

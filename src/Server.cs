@@ -284,12 +284,12 @@ public class Server : MonoBehaviour
                         Debug.Log("Removed highscore of stage " + publishResponse.stageIndex + ".");
                     }
                 }
+                if (callback != null)
+                {
+                    InitializeLeaderboard(player, null);
+                    callback();
+                }
             });
-            if (callback != null)
-            {
-                InitializeLeaderboard(player, null);
-                callback();
-            }
         });
     }
 }

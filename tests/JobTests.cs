@@ -260,6 +260,7 @@ public class JobTests
             Assert.Contains("LeaderboardData \"Offline\"", Game.Run());
             Assert.Contains("PromotionKey \"N/A\"", Game.Run());
             Assert.Contains("Validating \"Service not available\"", Game.Run("type InputField ABCDEFG", "click Activate"));
+            Assert.Contains("InputField []", Game.Run("frames 200"));
         }
         finally
         {
@@ -287,6 +288,13 @@ public class JobTests
         Assert.False(Game.Player.PlayMusic);
         Game.Run("click MusicOn", "frames 1");
         Assert.True(music.isPlaying);
+
+        // Music that doesn't start on its own keeps its pitch when it is switched on.
+        Scene.Build();
+        GameObject.Find("GameController").GetComponent<AudioPlayer>().awakeOnStart = false;
+        Engine.Frames(10);
+        Assert.True(GameObject.Find("GameController").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(1f, GameObject.Find("GameController").GetComponent<AudioSource>().pitch);
     }
 
     [Fact]

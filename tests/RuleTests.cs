@@ -136,7 +136,16 @@ public class RuleTests
         Engine.Frames(Mathf.CeilToInt((9.9f - Time.time) * 60));
         Assert.Single(GameObject.FindGameObjectsWithTag("Weapon"));
         Game.Run("frames 20");
-        Assert.Equal(4, GameObject.FindGameObjectsWithTag("Weapon").Length);
+        Assert.Equal(6, GameObject.FindGameObjectsWithTag("Weapon").Length);
+
+        // With no mapping for the difficulty, the next spread is dropped, and the one after it comes.
+        DotSpawner.SpawnMapping mapping = GameObject.Find("Weapon").GetComponent<DotSpawner>().spawnMappings[0];
+        mapping.minDifficultyLevel = 10;
+        Game.Run("frames 600");
+        Assert.Single(GameObject.FindGameObjectsWithTag("Weapon"));
+        mapping.minDifficultyLevel = 1;
+        Game.Run("frames 600");
+        Assert.Equal(6, GameObject.FindGameObjectsWithTag("Weapon").Length);
     }
 
     [Fact]
