@@ -12,7 +12,7 @@ public class CameraScaler : MonoBehaviour
         // The reference is 16:9; any other ratio, wider or narrower, only makes the orthographic
         // size grow.
         float desiredRatio = desiredX / desiredY;
-        float screenRatio = (float)Screen.width / (float)Screen.height;
+        float screenRatio = (float)Screen.width / Screen.height;
 
         if (screenRatio >= desiredRatio)
         {

@@ -56,7 +56,7 @@ public class DotSpawner : MonoBehaviour
     {
         audioSource = GetComponent<AudioSource>();
         this.gameController = GameObject.Find("GameController").GetComponent<GameController>();
-        this.healthPoints = (HealthPoints)GetComponent(typeof(HealthPoints));
+        this.healthPoints = GetComponent<HealthPoints>();
     }
 
     // Update is called once per frame

@@ -10,7 +10,7 @@ public class Move : MonoBehaviour {
     /// </summary>
     void Start()
     {
-        ((Rigidbody2D)GetComponent(typeof(Rigidbody2D))).velocity = new Vector2(xVelocity, yVelocity);
+        GetComponent<Rigidbody2D>().velocity = new Vector2(xVelocity, yVelocity);
     }
 
     void Update()

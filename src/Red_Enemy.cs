@@ -5,7 +5,7 @@ public class Red_Enemy : MonoBehaviour {
 	private DotSpawner dotSpawner;
 	void Start ()
 	{
-		dotSpawner = (DotSpawner)GetComponent(typeof(DotSpawner));  
+		dotSpawner = GetComponent<DotSpawner>();  
 	}
 
 	public void Spawn()

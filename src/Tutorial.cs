@@ -6,7 +6,7 @@ public class Tutorial : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        tutorialPrefab = Resources.Load("Prefab/Stages/StageSelection/Tutorial") as GameObject;
+        tutorialPrefab = Resources.Load<GameObject>("Prefab/Stages/StageSelection/Tutorial");
     }
 	
 	// Update is called once per frame

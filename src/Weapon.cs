@@ -28,7 +28,7 @@ public class Weapon : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		this.dotSpawner = (DotSpawner) GetComponent(typeof(DotSpawner));
+		this.dotSpawner = GetComponent<DotSpawner>();
 		GameObject gameController = GameObject.Find("GameController");
 		this.gameController = gameController.GetComponent<GameController>();
 		
@@ -90,7 +90,7 @@ public class Weapon : MonoBehaviour {
 
 					// The copy's IsCloned is set right after this, so a clone never clones again
 					// and dies when its item's time runs out.
-					GameObject newObj = (GameObject) Instantiate(this.gameObject, newPos, Quaternion.identity);
+					GameObject newObj = Instantiate(this.gameObject, newPos, Quaternion.identity);
 					// With false, newPos becomes the clone's local position under the stage
 					// container.
 					newObj.transform.SetParent(GameController.INSTANCE.Stage.GameObjects.transform, false);

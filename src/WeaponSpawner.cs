@@ -31,7 +31,7 @@ public class WeaponSpawner : MonoBehaviour {
 		// Set before instantiating so that Update spawns only one weapon.
 		this.gameController.Stage.WeaponInitialized = true;
 		Vector3 position = transform.position;
-		GameObject newSprite = (GameObject) Instantiate(spriteToSpawn, position, Quaternion.identity);
+		GameObject newSprite = Instantiate(spriteToSpawn, position, Quaternion.identity);
 		newSprite.transform.SetParent(this.gameController.Stage.GameObjects.transform, false);
 	}
 	

@@ -155,7 +155,6 @@ namespace UnityEngine
 		public override string name { get { return this.gameObject.name; } set { this.gameObject.name = value; } }
 		public string tag { get { return this.gameObject.tag; } set { this.gameObject.tag = value; } }
 
-		public Component GetComponent(Type type) { return this.gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return this.gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return this.gameObject.GetComponents<T>(); }
 	}
