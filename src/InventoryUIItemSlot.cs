@@ -42,13 +42,9 @@ public class InventoryUIItemSlot : MonoBehaviour
 	void Start()
     {
 
-        GameObject target = GameObject.FindGameObjectWithTag("InventoryUI");
+        this.InventoryUI = GameObject.FindGameObjectWithTag("InventoryUI").GetComponent<InventoryUI>();
 
-        this.InventoryUI = target.GetComponent<InventoryUI>();
-
-        Transform itemSlotWrapper = this.transform;
-
-        foreach (Transform child in itemSlotWrapper)
+        foreach (Transform child in this.transform)
         {
             if (child.name.Equals("Wrapper"))
             {

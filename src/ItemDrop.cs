@@ -30,8 +30,7 @@ public class ItemDrop : MonoBehaviour
 
 		spriteRenderer.sprite = GameController.INSTANCE.SpriteImages.GetSprite(ItemData.Sprite);
 
-		var test = this.gameObject.transform;
-		var trails = test.Find("Trails");
+		var trails = this.transform.Find("Trails");
 
 		// The prefab holds three trails; the two that don't match the quality are turned off.
 		switch (ItemData.ItemQuality)

@@ -55,10 +55,9 @@ public class Level : MonoBehaviour {
         GetComponent<Canvas>().worldCamera = Camera.main;
 
 
-        Transform s = this.gameObject.transform;
         // Only the first direct child named "GameObjects" is used; deeper children are not
         // searched.
-        foreach (Transform child in s)
+        foreach (Transform child in this.transform)
         {
             if (child.name.Equals("GameObjects"))
             {

@@ -15,11 +15,9 @@ public class PromotionKey : MonoBehaviour {
 
     void Start ()
     {
-        Transform canvas = transform.parent;
-        promotionKey = Utilities.FindTransformByName(canvas, "InputField").GetComponent<InputField>();
+        promotionKey = Utilities.FindTransformByName(transform.parent, "InputField").GetComponent<InputField>();
 
-        Transform popup = transform.parent;
-        foreach (Transform child in popup)
+        foreach (Transform child in transform.parent)
         {
             if (child.name.Equals("Validating"))
             {

@@ -117,8 +117,6 @@ public class Server : MonoBehaviour
     public void ActivatePromotionKey(string key, string uid, OnSuccessCallback<JSON.PromotionKeyActivationResponse> callback)
     {
         Debug.Log("Activating Promotion Key : " + key);
-        WWWForm postData = new WWWForm();
-        postData.AddField("place", "holder");
 
         POSTRequest(URL_POST_ACTIVATE_PROMOTION_KEY, new JSON.PromotionKeyActivationRequest(key, uid), result =>
         {
@@ -133,8 +131,6 @@ public class Server : MonoBehaviour
 
     public void CheckForRewards(string uid, OnSuccessCallback<JSON.RewardResponse> callback) {
         Debug.Log("Checking for rewards...");
-        WWWForm postData = new WWWForm();
-        postData.AddField("place", "holder");
         POSTRequest(URL_POST_CHECK_FOR_REWARDS, new PlayerUID(uid), result => {
             JSON.RewardResponse rewardResponse = JsonUtility.FromJson<JSON.RewardResponse>(result);
             if (rewardResponse != null && rewardResponse.rewards != null) {
@@ -147,8 +143,6 @@ public class Server : MonoBehaviour
     public void CreatePlayer(OnSuccessCallback<NewPlayer> callback)
     {
         Debug.Log("Creating new Player.");
-        WWWForm postData = new WWWForm();
-        postData.AddField("place", "holder");
         POSTRequest(URL_POST_CREATE_PLAYER, new Placeholder(), result =>
         {
             NewPlayer newPlayer = JsonUtility.FromJson<NewPlayer>(result);
@@ -166,8 +160,6 @@ public class Server : MonoBehaviour
     public void CreateOrUpdatePromotionKey(string oldKey, string uid, OnSuccessCallback<JSON.NewPromotionKey> callback)
     {
         Debug.Log("Creating or updating Promotion Key.");
-        WWWForm postData = new WWWForm();
-        postData.AddField("place", "holder");
         POSTRequest(URL_POST_CREATE_PROMOTION_KEY, new PlayerUID(uid), result =>
         {
             JSON.NewPromotionKey newKey = JsonUtility.FromJson<JSON.NewPromotionKey>(result);
@@ -189,8 +181,6 @@ public class Server : MonoBehaviour
 
     public void InitializeLeaderboard(Player player, OnSuccessCallback<WorldRanksResponse> callback) {
         Debug.Log("Creating new Player.");
-        WWWForm postData = new WWWForm();
-        postData.AddField("place", "holder");
         POSTRequest(URL_POST_WORLD_RANKS, new PlayerUID(player.UID), result =>
         {
             WorldRanksResponse response = JsonUtility.FromJson<WorldRanksResponse>(result);

@@ -30,11 +30,9 @@ public class StageSelection : MonoBehaviour
         int divideByThreeClauseHelper = Screen.width >= 3000 ? 1 : 1;
         if (divideByThreeClauseHelper < 3) {
             RectTransform rt = levelTable.GetComponent<RectTransform>();
-            Vector2 v = new Vector2(rt.sizeDelta.x * 2.0f / 3.0f, rt.sizeDelta.y);
-            rt.sizeDelta = v;
+            rt.sizeDelta = new Vector2(rt.sizeDelta.x * 2.0f / 3.0f, rt.sizeDelta.y);
         }
-        GameObject ga = null;
-        ga = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/InviteFriends"]);
+        GameObject ga = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/InviteFriends"]);
         ga.transform.SetParent(levelTable.transform, false);
         ga = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/PromotionKeyActivation"]);
         ga.transform.SetParent(levelTable.transform, false);

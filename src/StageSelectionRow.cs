@@ -19,9 +19,7 @@ public class StageSelectionRow : MonoBehaviour
         if (Stage != null)
         {
             gameController = GameObject.Find("GameController").GetComponent<GameController>();
-            Transform t = this.transform;
-
-            Transform t1 = FindTransformByName(t, "Stage");
+            Transform t1 = FindTransformByName(this.transform, "Stage");
             //Screenshot
             Transform t3 = FindTransformByName(t1, "StageInfo");
             screenshot = t3.GetComponent<Image>();

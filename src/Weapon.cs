@@ -29,8 +29,7 @@ public class Weapon : MonoBehaviour {
 	void Start () {
 		
 		this.dotSpawner = GetComponent<DotSpawner>();
-		GameObject gameController = GameObject.Find("GameController");
-		this.gameController = gameController.GetComponent<GameController>();
+		this.gameController = GameObject.Find("GameController").GetComponent<GameController>();
 		
 		GameObject[] weaponObjects = GameObject.FindGameObjectsWithTag("Weapon");
 		// A single Weapon-tagged object means this is the original, so only it reacts to the

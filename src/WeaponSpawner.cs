@@ -8,8 +8,7 @@ public class WeaponSpawner : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		GameObject gameController = GameObject.Find("GameController");
-		this.gameController = gameController.GetComponent<GameController>();
+		this.gameController = GameObject.Find("GameController").GetComponent<GameController>();
 	}
 	
 	// Update is called once per frame

@@ -60,11 +60,4 @@ namespace UnityEngine
 		public byte[] bytes { get { Wait(); return this.body; } }
 		public string text { get { return Encoding.UTF8.GetString(this.bytes); } }
 	}
-
-	public class WWWForm
-	{
-		private readonly Dictionary<string, string> fields = new Dictionary<string, string>();
-
-		public void AddField(string fieldName, string value) { this.fields[fieldName] = value; }
-	}
 }
