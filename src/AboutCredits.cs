@@ -17,8 +17,8 @@ public class AboutCredits : MonoBehaviour
     {
         // Opens the credits overlay under the game controller; keeping local transform values
         // means the prefab's own layout is used.
-        GameObject prefabStageSelection = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/AboutCreditsOverlay"]);
-        prefabStageSelection.transform.SetParent(GameController.INSTANCE.gameObject.transform, false);
+        GameObject overlay = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/AboutCreditsOverlay"]);
+        overlay.transform.SetParent(GameController.INSTANCE.gameObject.transform, false);
     }
 
 }

@@ -213,23 +213,23 @@ public class DotSpawner : MonoBehaviour
         for (int i = 0; i < units; i++)
         {
             // instantiate new sprite relative to parent
-            GameObject ost = Instantiate(mapping.gameObjectToSpawn, currentPos, Quaternion.identity);
-            ost.transform.SetParent(this.gameController.Stage.GameObjects.transform, false);
+            GameObject spawned = Instantiate(mapping.gameObjectToSpawn, currentPos, Quaternion.identity);
+            spawned.transform.SetParent(this.gameController.Stage.GameObjects.transform, false);
 
             // set spawn in different direction for each unit
-            Rigidbody2D otsRigidBody2D = ost.GetComponent<Rigidbody2D>();
+            Rigidbody2D spawnedRigidBody2D = spawned.GetComponent<Rigidbody2D>();
 			// Velocity is cleared so the spread force alone sets each unit's direction.
-			otsRigidBody2D.velocity = Vector2.zero;
-			otsRigidBody2D.AddForce(this.createSpreadVector(units, i));
+			spawnedRigidBody2D.velocity = Vector2.zero;
+			spawnedRigidBody2D.AddForce(this.createSpreadVector(units, i));
 
 
-            MaxCollisions collison = ost.GetComponent<MaxCollisions>();
-            if (delayedMaxCollisions > -1 && collison != null)
+            MaxCollisions maxCollisions = spawned.GetComponent<MaxCollisions>();
+            if (delayedMaxCollisions > -1 && maxCollisions != null)
             {
-                collison.maxCollisions = this.delayedMaxCollisions;
+                maxCollisions.maxCollisions = this.delayedMaxCollisions;
             }
 
-            MaxLifeTime lifeTime = ost.GetComponent<MaxLifeTime>();
+            MaxLifeTime lifeTime = spawned.GetComponent<MaxLifeTime>();
             if (delayedMaxLifeTime > 0 && lifeTime != null)
             {
                 lifeTime.lifeTime = delayedMaxLifeTime;

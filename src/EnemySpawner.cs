@@ -35,11 +35,11 @@ public class EnemySpawner : MonoBehaviour
         {
             // z is set to 0 so that spawned objects lie in the 2D plane whatever the spawner's
             // depth.
-            Vector3 spwanPos = new Vector3(myPos.x, myPos.y, 0);
+            Vector3 spawnPos = new Vector3(myPos.x, myPos.y, 0);
             // instanciate child at my position
-            GameObject gameObject = Instantiate(spriteToDuplicate, spwanPos, Quaternion.identity);
+            GameObject enemy = Instantiate(spriteToDuplicate, spawnPos, Quaternion.identity);
             // attach to stage playground
-            gameObject.transform.SetParent(this.gameController.Stage.GameObjects.transform, false);
+            enemy.transform.SetParent(this.gameController.Stage.GameObjects.transform, false);
             // next child X position will be one wider
             myPos += new Vector3(1, 0, 0);
         }

@@ -369,7 +369,7 @@ public class GameController : MonoBehaviour
                     for (int i = 0; i < reward.rewardValue; i++)
                     {
                         Player.LevelUp();
-                        rewards.LeveLUp();
+                        rewards.LevelUp();
                     }
                 }
                 else

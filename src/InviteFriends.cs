@@ -18,7 +18,7 @@ public class InviteFriends : MonoBehaviour
 		Image rightImage = right.GetComponent<Image>();
 
 		rightImage.sprite = inviteSprite;
-		promotionKeytext = promotionKey.GetComponent<Text>();
+		promotionKeyText = promotionKey.GetComponent<Text>();
 	
 		// Players who already own the epic booster get the default sprite instead of the invite
 		// one.
@@ -55,7 +55,7 @@ public class InviteFriends : MonoBehaviour
 	public Sprite inviteDefaultSpriteIOS;
 
 
-    private Text promotionKeytext;
+    private Text promotionKeyText;
 
     // Update is called once per frame
     void Update()
@@ -66,11 +66,11 @@ public class InviteFriends : MonoBehaviour
         // label.
         if (promotionKeyValue == null)
         {
-			promotionKeytext.text = "N/A";
+			promotionKeyText.text = "N/A";
         }
         else
         {
-			promotionKeytext.text = "     " + promotionKeyValue;
+			promotionKeyText.text = "     " + promotionKeyValue;
         }
 
     }

@@ -64,12 +64,12 @@ public class ItemDropper : MonoBehaviour
 					// forces every eligible item.
 					if (this.dropNow || random < itemData.DropChance * ((itemData.ItemQuality == ItemQuality.INSTANT || gameController.DifficultyLevel < 2) ? 1 : gameController.DifficultyLevel * 0.5) * (itemData.ItemQuality == ItemQuality.INSTANT ? 1 : gameController.DropChanceFactor))
 					{
-						GameObject game = GameObject.Instantiate(itemDropGameObject, position, Quaternion.identity);
+						GameObject drop = GameObject.Instantiate(itemDropGameObject, position, Quaternion.identity);
 
-						game.transform.SetParent(gameController.Stage.GameObjects.transform, false);
+						drop.transform.SetParent(gameController.Stage.GameObjects.transform, false);
 
 
-						ItemDrop itemDrop = game.GetComponent<ItemDrop>();
+						ItemDrop itemDrop = drop.GetComponent<ItemDrop>();
 						itemDrop.ItemData = itemData;
 					}
 				}
@@ -79,10 +79,10 @@ public class ItemDropper : MonoBehaviour
 					{
 						if (GameObject.FindGameObjectsWithTag("ItemDrop").Length == 0)
 						{
-							GameObject game = GameObject.Instantiate(itemDropGameObject, position, Quaternion.identity);
+							GameObject drop = GameObject.Instantiate(itemDropGameObject, position, Quaternion.identity);
 
-							game.transform.SetParent(gameController.Stage.GameObjects.transform, false);
-							ItemDrop itemDrop = game.GetComponent<ItemDrop>();
+							drop.transform.SetParent(gameController.Stage.GameObjects.transform, false);
+							ItemDrop itemDrop = drop.GetComponent<ItemDrop>();
 							itemDrop.ItemData = itemData;
 						}
 

@@ -44,7 +44,7 @@ public class Rewards : MonoBehaviour {
         }   
 	}
 
-    public void LeveLUp()
+    public void LevelUp()
     {
         levelUps++;
     }

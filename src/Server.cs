@@ -48,16 +48,16 @@ public class Server : MonoBehaviour
         Debug.Log("Posting new JSON: " + jsonString);
         Dictionary<string, string> headers = new Dictionary<string, string>();
         headers.Add("Content-Type", "application/json");
-        byte[] pData = Encoding.UTF8.GetBytes(jsonString);
-        WWW www = new WWW(url, pData, headers);
+        byte[] postData = Encoding.UTF8.GetBytes(jsonString);
+        WWW www = new WWW(url, postData, headers);
         StartCoroutine(WaitForRequest(www, callback));
     }
 
-    public void GETRequest(string url, RequestCallback callack)
+    public void GETRequest(string url, RequestCallback callback)
     {
         Debug.Log("Requesting URL: " + url);
         WWW www = new WWW(url);
-        StartCoroutine(WaitForRequest(www, callack));
+        StartCoroutine(WaitForRequest(www, callback));
     }
 
     private IEnumerator WaitForRequest(WWW www, RequestCallback callback)

@@ -29,27 +29,27 @@ public class StageSelection : MonoBehaviour
     {
         int divideByThreeClauseHelper = Screen.width >= 3000 ? 1 : 1;
         if (divideByThreeClauseHelper < 3) {
-            RectTransform rt = levelTable.GetComponent<RectTransform>();
-            rt.sizeDelta = new Vector2(rt.sizeDelta.x * 2.0f / 3.0f, rt.sizeDelta.y);
+            RectTransform rectTransform = levelTable.GetComponent<RectTransform>();
+            rectTransform.sizeDelta = new Vector2(rectTransform.sizeDelta.x * 2.0f / 3.0f, rectTransform.sizeDelta.y);
         }
-        GameObject ga = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/InviteFriends"]);
-        ga.transform.SetParent(levelTable.transform, false);
-        ga = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/PromotionKeyActivation"]);
-        ga.transform.SetParent(levelTable.transform, false);
-        ga = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/Music"]);
-        ga.transform.SetParent(levelTable.transform, false);
+        GameObject element = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/InviteFriends"]);
+        element.transform.SetParent(levelTable.transform, false);
+        element = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/PromotionKeyActivation"]);
+        element.transform.SetParent(levelTable.transform, false);
+        element = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/Music"]);
+        element.transform.SetParent(levelTable.transform, false);
         int currentStageIndex = 1;
         foreach (StageSettings stage in stages)
         {
-            ga = Instantiate(stageRowPrefab);
-            ga.transform.SetParent(levelTable.transform, false);
-            StageSelectionRow ssr = ga.GetComponent<StageSelectionRow>();
-            ssr.Stage = stage;
-            ssr.StageIndex = currentStageIndex;
+            element = Instantiate(stageRowPrefab);
+            element.transform.SetParent(levelTable.transform, false);
+            StageSelectionRow row = element.GetComponent<StageSelectionRow>();
+            row.Stage = stage;
+            row.StageIndex = currentStageIndex;
             currentStageIndex++;
         }
-        ga = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/Footer"]);
-        ga.transform.SetParent(levelTable.transform, false);
+        element = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/Footer"]);
+        element.transform.SetParent(levelTable.transform, false);
     }
 
     private void AddElement(ref GameObject stageRow, GameObject prefab, int maxI, ref int i)
@@ -59,8 +59,8 @@ public class StageSelection : MonoBehaviour
             stageRow = Instantiate(stageRowPrefab);
             stageRow.transform.SetParent(levelTable.transform, false);
         }
-        GameObject ga = Instantiate(prefab);
-        ga.transform.SetParent(stageRow.transform, false);
+        GameObject element = Instantiate(prefab);
+        element.transform.SetParent(stageRow.transform, false);
         if (i == maxI - 1)
         {
             i = 0;

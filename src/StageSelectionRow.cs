@@ -19,30 +19,27 @@ public class StageSelectionRow : MonoBehaviour
         if (Stage != null)
         {
             gameController = GameObject.Find("GameController").GetComponent<GameController>();
-            Transform t1 = FindTransformByName(this.transform, "Stage");
+            Transform stageTransform = FindTransformByName(this.transform, "Stage");
             //Screenshot
-            Transform t3 = FindTransformByName(t1, "StageInfo");
-            screenshot = t3.GetComponent<Image>();
+            screenshot = FindTransformByName(stageTransform, "StageInfo").GetComponent<Image>();
             screenshot.sprite = Stage.screenshot;
             //Text
-            Transform t4 = FindTransformByName(t1.transform, "StageTextWrapper");
+            Transform textWrapper = FindTransformByName(stageTransform, "StageTextWrapper");
 
             bool reached = CheckRequirements();
             if (reached || gameController.UnlockAllStages)
             {
                 IsUnlocked = true;
                 bool hasRecord = gameController.Player.HighScore.StageHighScore.ContainsKey(StageIndex);
-                GameObject tg = hasRecord ? Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/UnlockedStageWithRecord"]) :  Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/UnlockedStage"]);
-                tg.transform.SetParent(t4.transform, false);
+                GameObject unlockedStage = hasRecord ? Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/UnlockedStageWithRecord"]) :  Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/UnlockedStage"]);
+                unlockedStage.transform.SetParent(textWrapper, false);
                 //Stage
-                Transform t5 = FindTransformByName(tg.transform, "StageNumber");
-                stageNumber = t5.GetComponent<Text>();
+                stageNumber = FindTransformByName(unlockedStage.transform, "StageNumber").GetComponent<Text>();
                 stageNumber.text = "Stage " + StageIndex;
 
                 //Record
-                Transform t6 = FindTransformByName(tg.transform, "StageRecord");
-                Transform t7 = FindTransformByName(t6.transform, "RecordData");
-                Text recordData = t7.GetComponent<Text>();
+                Transform stageRecord = FindTransformByName(unlockedStage.transform, "StageRecord");
+                Text recordData = FindTransformByName(stageRecord, "RecordData").GetComponent<Text>();
                 if (hasRecord)
                 {
                     int difficultyLevel = gameController.Player.HighScore.StageHighScore[StageIndex].GetStageRecordDifficultyLevel();
@@ -51,10 +48,9 @@ public class StageSelectionRow : MonoBehaviour
                     int seconds = Mathf.FloorToInt(totalSeconds - (minutes * 60));
                     string niceTime = string.Format("{0:0}:{1:00}", minutes, seconds);
                     recordData.text = recordData.text.Replace("{difficultyLevel}", "" + difficultyLevel);
-                    recordData.text = recordData.text.Replace("{duration}", "" + niceTime);
+                    recordData.text = recordData.text.Replace("{duration}", niceTime);
                     recordData.text = recordData.text.Replace("{difficultyLevel}", "" + difficultyLevel);
-                    Transform t8 = FindTransformByName(t6.transform, "LeaderboardData");
-                    leaderboardData = t8.GetComponent<Text>();
+                    leaderboardData = FindTransformByName(stageRecord, "LeaderboardData").GetComponent<Text>();
                     leaderboardData.text = "Connecting...";
                 }
                 else
@@ -64,17 +60,14 @@ public class StageSelectionRow : MonoBehaviour
             }
             else
             {
-                Transform t5 = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/LockedStage"]).transform;
-                t5.SetParent(t4.transform, false);
-                t5.localPosition = new Vector2(-50, -80);
-                Transform t6 = FindTransformByName(t5, "StageNumber");
-                stageNumber = t6.GetComponent<Text>();
+                Transform lockedStage = Instantiate(GameController.INSTANCE.GameResources.PREFABS["Prefab/Stages/StageSelection/LockedStage"]).transform;
+                lockedStage.SetParent(textWrapper, false);
+                lockedStage.localPosition = new Vector2(-50, -80);
+                stageNumber = FindTransformByName(lockedStage, "StageNumber").GetComponent<Text>();
                 stageNumber.text = "Stage " + StageIndex;
-                Transform t7 = FindTransformByName(t5, "StageRequirements");
-                Transform t8 = FindTransformByName(t7, "RequiredPlayerLevel");
-                requiredPlayerLevel = t8.GetComponent<Text>();
-                Transform t9 = FindTransformByName(t7, "RequiredDifficultyLevel");
-                requiredDifficultyLevel = t9.GetComponent<Text>();
+                Transform requirements = FindTransformByName(lockedStage, "StageRequirements");
+                requiredPlayerLevel = FindTransformByName(requirements, "RequiredPlayerLevel").GetComponent<Text>();
+                requiredDifficultyLevel = FindTransformByName(requirements, "RequiredDifficultyLevel").GetComponent<Text>();
                 requiredPlayerLevel.text = requiredPlayerLevel.text.Replace("{playerLevel}", Stage.requiredPlayerLevel.ToString());
                 requiredDifficultyLevel.text = requiredDifficultyLevel.text.Replace("{difficultyLevel}", Stage.requiredDifficultyLevel.ToString());
             }

@@ -76,8 +76,8 @@ public class TutorialController : MonoBehaviour {
         enemyWarning = false;
         enemyWarningStartTime = 0.0f;
         Time.timeScale = 1.0f;
-        GameObject tutorial5 = Utilities.FindTransformByName(this.transform, "EnemyWarning").gameObject;
-        tutorial5.SetActive(false);
+        GameObject enemyWarningMessage = Utilities.FindTransformByName(this.transform, "EnemyWarning").gameObject;
+        enemyWarningMessage.SetActive(false);
     }
 
     public void DisplayEnemyWarning() {
@@ -89,8 +89,8 @@ public class TutorialController : MonoBehaviour {
             enemyWarning = true;
             enemyWarningStartTime = Time.unscaledTime;
             Time.timeScale = 0.0f;
-            GameObject tutorial5 = Utilities.FindTransformByName(this.transform, "EnemyWarning").gameObject;
-            tutorial5.SetActive(true);
+            GameObject enemyWarningMessage = Utilities.FindTransformByName(this.transform, "EnemyWarning").gameObject;
+            enemyWarningMessage.SetActive(true);
         }
     }
 
@@ -100,8 +100,8 @@ public class TutorialController : MonoBehaviour {
         rightThumb = false;
         GameController.INSTANCE.Player.Kills = 0;
         tutorialSucceeded = true;
-        GameObject tutorial7 = Utilities.FindTransformByName(this.transform, "Finish").gameObject;
-        tutorial7.SetActive(true);
+        GameObject finishMessage = Utilities.FindTransformByName(this.transform, "Finish").gameObject;
+        finishMessage.SetActive(true);
         Time.timeScale = 0.0f;
         gameObjects.SetActive(false);
         Utilities.FindTransformByName(this.transform, "FinishAudio").GetComponent<AudioEvent>().PlayEvent("Finish");
