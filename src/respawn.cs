@@ -50,7 +50,7 @@ public class respawn : MonoBehaviour {
 			Mathf.Abs(this.rigidBody.velocity.y) > this.maxSpeed) {
 
 			Vector3 v = this.rigidBody.velocity.normalized;
-			v *= 15;
+			v *= this.maxSpeed;
 			this.rigidBody.velocity = v;
 		}
 	}
@@ -68,9 +68,9 @@ public class respawn : MonoBehaviour {
 				&& (camPos.x < 0 || camPos.x > 1)
 			)) {
 			
-			GameObject objToSpawn = GameObject.Find("PlayerSpawner");
+			GameObject playerSpawner = GameObject.Find("PlayerSpawner");
 			
-			this.SetPosition(new Vector2(objToSpawn.transform.position.x, objToSpawn.transform.position.y));
+			this.SetPosition(new Vector2(playerSpawner.transform.position.x, playerSpawner.transform.position.y));
 		}
 		
 		// track outside duration
