@@ -43,7 +43,7 @@ public class ActiveItem : MonoBehaviour
             {
                 image.sprite = inventoryItem.GetSprite();
                 
-                // hide time on
+                // An item without a duration shows no time.
                 if (inventoryItem.ItemData.Duration <= 0)
                 {
                     time.text = string.Empty;
@@ -53,7 +53,7 @@ public class ActiveItem : MonoBehaviour
             {
                 image.sprite = activeItem.GetSprite();
 
-                // hide time on
+                // An item without a duration shows no time.
                 if (activeItem.ItemData.Duration <= 0)
                 {
                     time.text = string.Empty;
@@ -67,7 +67,7 @@ public class ActiveItem : MonoBehaviour
         // destroys itself on the next frame.
         if (inventoryItem != null)
         {
-            // change timer on, and remove after 0
+            // The time left is shown, and the entry is removed when it runs out.
             if (inventoryItem.ItemData.Duration > 0)
             {
                 time.text = Utilities.NiceTime(inventoryItem.TimeLeft);
@@ -79,7 +79,7 @@ public class ActiveItem : MonoBehaviour
         }
         else if (activeItem != null)
         {
-            // change timer on, and remove after 0
+            // The time left is shown, and the entry is removed when it runs out.
             if (activeItem.ItemData.Duration > 0)
             {
                 time.text = Utilities.NiceTime(activeItem.TimeLeft);
