@@ -59,7 +59,7 @@ namespace UnityEngine
 			}
 		}
 
-		public Component GetComponent(Type type)
+		private Component GetComponent(Type type)
 		{
 			foreach (Component c in this.components)
 			{

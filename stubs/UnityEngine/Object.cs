@@ -75,13 +75,11 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load(string path)
+		public static T Load<T>(string path) where T : Object
 		{
 			GameObject prefab;
-			return path != null && Engine.prefabs.TryGetValue(path, out prefab) ? prefab : null;
+			return path != null && Engine.prefabs.TryGetValue(path, out prefab) ? prefab as T : null;
 		}
-
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 
 	public sealed class Sprite : Object
